@@ -136,7 +136,7 @@ public class cLauncher : MonoBehaviour
         try
         {
             var process = new System.Diagnostics.Process();
-            process.StartInfo.FileName = mTargetEXEPath + @"\" + mTargetEXEName;
+            process.StartInfo.FileName = Path.Combine(mTargetEXEPath, mTargetEXEName);
             process.Start();
             // The launcher quits only after Start succeeds; on failure it stays open and the error
             // is printed.
@@ -181,7 +181,7 @@ public class cLauncher : MonoBehaviour
         // One copy is kept beside the launcher for loadSettings, another in the game folder for
         // the game.
         saveSettings_Sub(LAUNCHER_SETTINGS_FILENAME, sr, fps, fullscreen);
-        saveSettings_Sub(mTargetEXEPath + @"\" + LAUNCHER_SETTINGS_FILENAME, sr, fps, fullscreen);
+        saveSettings_Sub(Path.Combine(mTargetEXEPath, LAUNCHER_SETTINGS_FILENAME), sr, fps, fullscreen);
     }
     private void saveSettings_Sub(string path, cScreenResolution sr, int fps, bool fullscreen)
     {
