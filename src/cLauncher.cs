@@ -73,7 +73,7 @@ public class cLauncher : MonoBehaviour
 
         // Unity overloads bool conversion, so a destroyed or unassigned dropdown counts as false
         // here.
-        if (!!mDropdown_ScreenResoltuion)
+        if (mDropdown_ScreenResoltuion)
         {
             mDropdown_ScreenResoltuion.ClearOptions();
             mDropdown_ScreenResoltuion.AddOptions(newOptions);
@@ -89,19 +89,19 @@ public class cLauncher : MonoBehaviour
             newOptions.Add(mFramerates[k] + " FPS");
         }
 
-        if (!!mDropdown_FPS)
+        if (mDropdown_FPS)
         {
             mDropdown_FPS.ClearOptions();
             mDropdown_FPS.AddOptions(newOptions);
         }
 
-        if (!!mDropdown_FPS)
+        if (mDropdown_FPS)
         {
             // Index 1 is 60 FPS in mFramerates; reordering that array changes this default.
             mDropdown_FPS.SetValueWithoutNotify(1);
         }
 
-        if (!!mDropdown_ScreenResoltuion)
+        if (mDropdown_ScreenResoltuion)
         {
             // After the append above startResolutionIndex is never negative; the fallback picks
             // the last entry.
