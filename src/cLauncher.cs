@@ -43,21 +43,21 @@ public class cLauncher : MonoBehaviour
         // entry.
         Resolution currentResolution = Screen.currentResolution;
         int startResolutionIndex = -1;
-        bool tryFoundResolution = false;
+        bool foundResolution = false;
 
         for (int i = 0; i < mScreenResolutions.Length; i++)
         {
             if (currentResolution.width == mScreenResolutions[i].mX && currentResolution.height == mScreenResolutions[i].mY)
             {
                 startResolutionIndex = i;
-                tryFoundResolution = true;
+                foundResolution = true;
                 break;
             }
         }
 
         // When the display mode is not in the list it is appended, so the preselected index always
         // points at the real current mode.
-        if (!tryFoundResolution)
+        if (!foundResolution)
         {
             Array.Resize(ref mScreenResolutions, mScreenResolutions.Length + 1);
             mScreenResolutions[mScreenResolutions.Length - 1] = new cScreenResolution(currentResolution.width, currentResolution.height);
@@ -210,13 +210,13 @@ public class cLauncher : MonoBehaviour
             {
                 if (sr != null)
                 {
-                    int mX = int.Parse(sr.ReadLine());
-                    int mY = int.Parse(sr.ReadLine());
+                    int x = int.Parse(sr.ReadLine());
+                    int y = int.Parse(sr.ReadLine());
                     int fps = int.Parse(sr.ReadLine());
                     // bool.Parse accepts the "True"/"False" text that bool.ToString writes.
                     bool fullscreen = bool.Parse(sr.ReadLine());
 
-                    setDropdown_ScreenRes_IfHave(mX, mY);
+                    setDropdown_ScreenRes_IfHave(x, y);
                     setDropdown_Framerate_IfHave(fps);
                     mToggle_Fullscreen.SetIsOnWithoutNotify(fullscreen);
                 }
