@@ -117,7 +117,7 @@ public class cLauncher : MonoBehaviour
     public void button_Exit()
     {
         UnityEngine.Debug.Log("Button press - Exit");
-        UnityEngine.Application.Quit();
+        Application.Quit();
     }
 
     public void button_Discord()
@@ -135,12 +135,12 @@ public class cLauncher : MonoBehaviour
 
         try
         {
-            var process = new System.Diagnostics.Process();
+            var process = new Process();
             process.StartInfo.FileName = Path.Combine(mTargetEXEPath, mTargetEXEName);
             process.Start();
             // The launcher quits only after Start succeeds; on failure it stays open and the error
             // is printed.
-            UnityEngine.Application.Quit();
+            Application.Quit();
         }
         catch (Exception e)
         {
@@ -191,8 +191,8 @@ public class cLauncher : MonoBehaviour
             if (sw != null)
             {
                 // Line order is x, y, fps, fullscreen; loadSettings reads in the same order.
-                sw.WriteLine((sr.mX).ToString());
-                sw.WriteLine((sr.mY).ToString());
+                sw.WriteLine(sr.mX.ToString());
+                sw.WriteLine(sr.mY.ToString());
                 sw.WriteLine(fps.ToString());
                 sw.WriteLine(fullscreen.ToString());
             }
